@@ -81,7 +81,7 @@ public class BlindScript : PlayerScript {
 	protected void PlayCheck(){
 		CheckScript list=GameObject.FindGameObjectWithTag("SoundChecker").GetComponent<CheckScript>();
 		
-		list.Enable(new Vector3(this.transform.position.x-2.4f,this.transform.position.y,this.transform.position.y));
+		list.Enable(new Vector3(this.transform.position.x-2.4f,this.transform.position.y,this.transform.position.z));
 		checkStatus++;
 		Debug.Log("CheckStatus: "+checkStatus);
 		// After three sound checks the sequence ends and movement is allowed again.

@@ -8,8 +8,8 @@ public class World : MonoBehaviour {
 	public static int levelMax=5;
 	public static Animator animator;
 	/// <summary>
-	/// Start inverts this value, so which collider set is active on load depends on its value at
-	/// that moment.
+	/// Start inverts this value, and NextLevel sets it true first, so every level starts with
+	/// NormalColliders on.
 	/// </summary>
 	public static bool isModified=true;
 	
@@ -51,7 +51,7 @@ public class World : MonoBehaviour {
 	public static void NextLevel(){
 
 		level++;
-		isModified=false;
+		isModified=true;
 		// Past levelMax the game returns to scene 0.
 		if(level<=levelMax){
 			Application.LoadLevel(level);
