@@ -265,15 +265,16 @@ public static class Engine {
 	/// </summary>
 	public static void Step(params KeyCode[] keys){
 		Input.held=keys;
-		foreach(MonoBehaviour script in Scripts())
+		List<MonoBehaviour> scripts=Scripts();
+		foreach(MonoBehaviour script in scripts)
 			if(!script.started){
 				script.started=true;
 				Send(script,"Start");
 			}
-		foreach(MonoBehaviour script in Scripts())
+		foreach(MonoBehaviour script in scripts)
 			Send(script,"FixedUpdate");
 		Collide();
-		foreach(MonoBehaviour script in Scripts())
+		foreach(MonoBehaviour script in scripts)
 			Send(script,"Update");
 		Time.time+=Time.deltaTime;
 		if(next>=0)
