@@ -308,8 +308,8 @@ public static class Engine {
 	static void Collide(){
 		List<Collider2D> colliders=new List<Collider2D>();
 		foreach(GameObject o in scene)
-			if(o.collider2D!=null)
-				colliders.Add(o.collider2D);
+			colliders.Add(o.collider2D);
+		colliders.RemoveAll(c=>c==null);
 		for(int i=0;i<colliders.Count;i++)
 			for(int j=i+1;j<colliders.Count;j++){
 				Collider2D a=colliders[i],b=colliders[j];
