@@ -8,8 +8,8 @@ public class BlindScript : PlayerScript {
 	private float timeLeftToSound=0;
 
 
-	void Start(){
-
+	protected override void Start(){
+		base.Start();
 	}
 
 	public override void InitTurn(){

@@ -3,8 +3,8 @@ using UnityEngine;
 public class DeafScript : PlayerScript {
 
 
-	void Start () {
-	
+	protected override void Start () {
+		base.Start();
 	}
 	
 	public override void InitTurn(){

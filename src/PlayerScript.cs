@@ -20,7 +20,7 @@ public class PlayerScript : MonoBehaviour {
 	protected bool hasButtonCollider;
 	protected bool freeToReturn;
 
-	void Start () {
+	protected virtual void Start () {
 
 		//Ignore colllisions between layers
 		Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Game"),LayerMask.NameToLayer("Background"));

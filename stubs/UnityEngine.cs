@@ -74,8 +74,15 @@ public static class Screen {
 }
 
 public static class Physics2D {
+	static List<(int,int)> ignored=new List<(int,int)>();
+
+	//The pair is kept, but layers are not simulated: every enabled collider meets every other
 	public static void IgnoreLayerCollision(int layer1,int layer2){
-		//Layers are not simulated: every enabled collider meets every other
+		ignored.Add((layer1,layer2));
+	}
+
+	public static bool GetIgnoreLayerCollision(int layer1,int layer2){
+		return ignored.Contains((layer1,layer2))||ignored.Contains((layer2,layer1));
 	}
 }
 

@@ -72,7 +72,7 @@ public class Jobs {
 		Assert.True(Shows("Light"));
 		Assert.False(Shows("Darkness"));
 		Assert.Equal(1,World.level);
-		AssertModified(false);
+		AssertModified(false);		Assert.True(Physics2D.GetIgnoreLayerCollision(LayerMask.NameToLayer("Game"),LayerMask.NameToLayer("Background")));
 	}
 
 	[Fact]
