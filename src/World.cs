@@ -56,6 +56,7 @@ public class World : MonoBehaviour {
 		if(level<=levelMax){
 			Application.LoadLevel(level);
 		}else{
+			level=0;
 			Application.LoadLevel(0);
 		}
 	}

@@ -154,7 +154,8 @@ public class Jobs {
 			Assert.Equal(level,Application.loadedLevel);
 		}
 		Keys(RightArrow,UpArrow);
-		Assert.Equal(2,Count("Sound intro"));
+		Assert.Equal(2,Count("Sound intro"));		Keys(RightArrow,UpArrow);
+		Assert.Equal(2,Application.loadedLevel);
 	}
 
 	[Fact]
