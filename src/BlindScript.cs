@@ -23,7 +23,7 @@ public class BlindScript : PlayerScript {
 
 	protected override void FixedUpdate(){
 		
-		if(CanMove()&&actions>0&&Input.GetKey(KeyCode.Space)){	
+		if(!isChecking&&canMove&&actions>0&&Input.GetKey(KeyCode.Space)){	
 			Debug.Log("CheckInit");
 			Check();
 		}
@@ -88,6 +88,7 @@ public class BlindScript : PlayerScript {
 		if(checkStatus==3){
 			isChecking=false;
 			checkStatus=0;
+			timeLeftToSound=0;
 		}
 	}
 
