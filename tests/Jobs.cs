@@ -72,7 +72,8 @@ public class Jobs {
 		Assert.True(Shows("Light"));
 		Assert.False(Shows("Darkness"));
 		Assert.Equal(1,World.level);
-		AssertModified(false);		Assert.True(Physics2D.GetIgnoreLayerCollision(LayerMask.NameToLayer("Game"),LayerMask.NameToLayer("Background")));
+		AssertModified(false);
+		Assert.True(Physics2D.GetIgnoreLayerCollision(LayerMask.NameToLayer("Game"),LayerMask.NameToLayer("Background")));
 	}
 
 	[Fact]
@@ -154,7 +155,8 @@ public class Jobs {
 			Assert.Equal(level,Application.loadedLevel);
 		}
 		Keys(RightArrow,UpArrow);
-		Assert.Equal(2,Count("Sound intro"));		Keys(RightArrow,UpArrow);
+		Assert.Equal(2,Count("Sound intro"));
+		Keys(RightArrow,UpArrow);
 		Assert.Equal(2,Application.loadedLevel);
 	}
 
