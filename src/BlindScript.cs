@@ -79,9 +79,9 @@ public class BlindScript : PlayerScript {
 	}
 
 	protected void PlayCheck(){
-		CheckScript list=GameObject.FindGameObjectWithTag("SoundChecker").GetComponent<CheckScript>();
+		CheckScript checker=GameObject.FindGameObjectWithTag("SoundChecker").GetComponent<CheckScript>();
 		
-		list.Enable(new Vector3(this.transform.position.x-2.4f,this.transform.position.y,this.transform.position.z));
+		checker.Enable(new Vector3(this.transform.position.x-2.4f,this.transform.position.y,this.transform.position.z));
 		checkStatus++;
 		Debug.Log("CheckStatus: "+checkStatus);
 		// After three sound checks the sequence ends and movement is allowed again.
