@@ -81,7 +81,7 @@ public class BlindScript : PlayerScript {
 	protected void PlayCheck(){
 		CheckScript checker=GameObject.FindGameObjectWithTag("SoundChecker").GetComponent<CheckScript>();
 		
-		checker.Enable(new Vector3(this.transform.position.x-2.4f,this.transform.position.y,this.transform.position.z));
+		checker.Enable(new Vector3(this.transform.position.x-movementSize,this.transform.position.y,this.transform.position.z));
 		checkStatus++;
 		Debug.Log("CheckStatus: "+checkStatus);
 		// After three sound checks the sequence ends and movement is allowed again.

@@ -4,7 +4,7 @@ public class PlayerScript : MonoBehaviour {
 	
 	public AudioClip [] sounds;
 	/// <summary>
-	/// One grid step. BlindScript offsets the probe by the same 2.4 units.
+	/// One grid step. BlindScript offsets the probe by the same step.
 	/// </summary>
 	protected float movementSize = 2.4f;
 	protected bool canMove=true;
