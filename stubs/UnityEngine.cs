@@ -74,7 +74,7 @@ public static class Screen {
 }
 
 public static class Physics2D {
-	static List<(int,int)> ignored=new List<(int,int)>();
+	static HashSet<(int,int)> ignored=new HashSet<(int,int)>();
 
 	//The pair is kept, but layers are not simulated: every enabled collider meets every other
 	public static void IgnoreLayerCollision(int layer1,int layer2){
